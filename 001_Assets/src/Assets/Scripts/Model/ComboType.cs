@@ -1,0 +1,14 @@
+namespace Assets.Scripts.Model
+{
+    public enum ComboType
+    {
+        /// <summary>
+        /// None is zero, the default value.
+        /// </summary>
+        None,
+        HorizontalLine,
+        VerticalLine,
+        T,
+        L
+    }
+}
