@@ -20,13 +20,13 @@ namespace GameModel
 		public long Score;
 
 		[ProtoMember(550)]
-		public readonly Dictionary<CellType, int> CollectedItems;
+		public Dictionary<CellType, int> CollectedItems;
 
 		[ProtoMember(575)]
 		public int Coins;
 
 		[ProtoMember(600)]
-		public readonly Dictionary<EffectType, int> EffectCount;
+		public Dictionary<EffectType, int> EffectCount;
 
 		[ProtoMember(700)]
 		public SerializedCell[] Cells;

@@ -39,13 +39,13 @@ namespace GameModel
 		public int CoinScore;
 		
 		[ProtoMember(420)]
-		public readonly Dictionary<string, DateTime> CoinCollectionTime;
+		public Dictionary<string, DateTime> CoinCollectionTime;
 
 		[ProtoMember(500)]
-		public readonly Dictionary<BoosterType, int> Boosters;
+		public Dictionary<BoosterType, int> Boosters;
 		
 		[ProtoMember(510)]
-		public readonly Dictionary<BoosterType, bool> ActivatedBoosters;
+		public Dictionary<BoosterType, bool> ActivatedBoosters;
 
 		[ProtoMember(600)]
 		public bool HintsOn;
@@ -66,7 +66,7 @@ namespace GameModel
 		public double PlayTimeSeconds;
 
 		[ProtoMember(1100)]
-		public readonly Dictionary<TutorialType, bool> CompletedTutorials;
+		public Dictionary<TutorialType, bool> CompletedTutorials;
 		
 		[ProtoMember(2000)]
 		public int Code1;
@@ -78,13 +78,13 @@ namespace GameModel
 		public int Code3;
 		
 		[ProtoMember(3000)]
-		public readonly Dictionary<string, int> WinCounter;
+		public Dictionary<string, int> WinCounter;
 		
 		[ProtoMember(3010)]
-		public readonly Dictionary<string, int> LoseCounter;
+		public Dictionary<string, int> LoseCounter;
 		
 		[ProtoMember(3020)]
-		public readonly Dictionary<string, int> MoneyCollected;
+		public Dictionary<string, int> MoneyCollected;
 
 		public PlayerModel()
 		{

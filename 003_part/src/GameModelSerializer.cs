@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+namespace GameSerializer;
+
 public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
 {
     /// <summary>
@@ -1122,40 +1124,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
             // them, otherwise the write throws through ThrowEnumException.
             switch (variant)
             {
-                case GameModel.CellType.RED:
+                case GameModel.CellType.None:
                     ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                     break;
-                case GameModel.CellType.GREEN:
+                case GameModel.CellType.Red:
                     ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                     break;
-                case GameModel.CellType.YELLOW:
+                case GameModel.CellType.Orange:
                     ProtoBuf.ProtoWriter.WriteInt32(20, dest);
                     break;
-                case GameModel.CellType.BLUE:
+                case GameModel.CellType.Yellow:
                     ProtoBuf.ProtoWriter.WriteInt32(30, dest);
                     break;
-                case GameModel.CellType.PURPLE:
+                case GameModel.CellType.Green:
                     ProtoBuf.ProtoWriter.WriteInt32(40, dest);
                     break;
-                case GameModel.CellType.ORANGE:
+                case GameModel.CellType.Cyan:
                     ProtoBuf.ProtoWriter.WriteInt32(50, dest);
                     break;
-                case GameModel.CellType.BROWN:
+                case GameModel.CellType.Blue:
                     ProtoBuf.ProtoWriter.WriteInt32(60, dest);
                     break;
-                case GameModel.CellType.GRAY:
+                case GameModel.CellType.Purple:
                     ProtoBuf.ProtoWriter.WriteInt32(70, dest);
                     break;
-                case GameModel.CellType.WHITE:
+                case GameModel.CellType.White:
                     ProtoBuf.ProtoWriter.WriteInt32(80, dest);
                     break;
-                case GameModel.CellType.BREAKING:
+                case GameModel.CellType.HoleWood:
                     ProtoBuf.ProtoWriter.WriteInt32(1000, dest);
                     break;
-                case GameModel.CellType.NORMAL:
+                case GameModel.CellType.HoleIron:
                     ProtoBuf.ProtoWriter.WriteInt32(1010, dest);
                     break;
-                case GameModel.CellType.COLOR_SELECT:
+                case GameModel.CellType.HoleStone:
                     ProtoBuf.ProtoWriter.WriteInt32(1020, dest);
                     break;
                 // Any CellType value outside the listed members stops serialization with an
@@ -1177,25 +1179,25 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
             // throws.
             switch (effectVariant)
             {
-                case GameModel.EffectType.NONE:
+                case GameModel.EffectType.None:
                     ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                     break;
-                case GameModel.EffectType.TIME_BOMB_FUSE:
+                case GameModel.EffectType.NineCells:
                     ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                     break;
-                case GameModel.EffectType.HYPER_COLOR:
+                case GameModel.EffectType.Horizontal:
                     ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                     break;
-                case GameModel.EffectType.PLANE:
+                case GameModel.EffectType.Random:
                     ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                     break;
-                case GameModel.EffectType.BOMB:
+                case GameModel.EffectType.Vertical:
                     ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                     break;
-                case GameModel.EffectType.BOX:
+                case GameModel.EffectType.BothLines:
                     ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                     break;
-                case GameModel.EffectType.COIN:
+                case GameModel.EffectType.HyperColor:
                     ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                     break;
                 default:
@@ -1227,40 +1229,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         switch (rawCellType)
                         {
                             case 0:
-                                obj.CellType = GameModel.CellType.RED;
+                                obj.CellType = GameModel.CellType.None;
                                 break;
                             case 10:
-                                obj.CellType = GameModel.CellType.GREEN;
+                                obj.CellType = GameModel.CellType.Red;
                                 break;
                             case 20:
-                                obj.CellType = GameModel.CellType.YELLOW;
+                                obj.CellType = GameModel.CellType.Orange;
                                 break;
                             case 30:
-                                obj.CellType = GameModel.CellType.BLUE;
+                                obj.CellType = GameModel.CellType.Yellow;
                                 break;
                             case 40:
-                                obj.CellType = GameModel.CellType.PURPLE;
+                                obj.CellType = GameModel.CellType.Green;
                                 break;
                             case 50:
-                                obj.CellType = GameModel.CellType.ORANGE;
+                                obj.CellType = GameModel.CellType.Cyan;
                                 break;
                             case 60:
-                                obj.CellType = GameModel.CellType.BROWN;
+                                obj.CellType = GameModel.CellType.Blue;
                                 break;
                             case 70:
-                                obj.CellType = GameModel.CellType.GRAY;
+                                obj.CellType = GameModel.CellType.Purple;
                                 break;
                             case 80:
-                                obj.CellType = GameModel.CellType.WHITE;
+                                obj.CellType = GameModel.CellType.White;
                                 break;
                             case 1000:
-                                obj.CellType = GameModel.CellType.BREAKING;
+                                obj.CellType = GameModel.CellType.HoleWood;
                                 break;
                             case 1010:
-                                obj.CellType = GameModel.CellType.NORMAL;
+                                obj.CellType = GameModel.CellType.HoleIron;
                                 break;
                             case 1020:
-                                obj.CellType = GameModel.CellType.COLOR_SELECT;
+                                obj.CellType = GameModel.CellType.HoleStone;
                                 break;
                             // An unknown cell code in stored data throws instead of falling back
                             // to a default. A save written by code that knew more members than
@@ -1277,25 +1279,25 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         switch (rawEffectType)
                         {
                             case 0:
-                                obj.EffectType = GameModel.EffectType.NONE;
+                                obj.EffectType = GameModel.EffectType.None;
                                 break;
                             case 1:
-                                obj.EffectType = GameModel.EffectType.TIME_BOMB_FUSE;
+                                obj.EffectType = GameModel.EffectType.NineCells;
                                 break;
                             case 2:
-                                obj.EffectType = GameModel.EffectType.HYPER_COLOR;
+                                obj.EffectType = GameModel.EffectType.Horizontal;
                                 break;
                             case 7:
-                                obj.EffectType = GameModel.EffectType.PLANE;
+                                obj.EffectType = GameModel.EffectType.Random;
                                 break;
                             case 8:
-                                obj.EffectType = GameModel.EffectType.BOMB;
+                                obj.EffectType = GameModel.EffectType.Vertical;
                                 break;
                             case 10:
-                                obj.EffectType = GameModel.EffectType.BOX;
+                                obj.EffectType = GameModel.EffectType.BothLines;
                                 break;
                             case 100:
-                                obj.EffectType = GameModel.EffectType.COIN;
+                                obj.EffectType = GameModel.EffectType.HyperColor;
                                 break;
                             default:
                                 // An unknown effect code in a cell throws and ends the read.
@@ -1327,40 +1329,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.CellType.RED:
+            case GameModel.CellType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.CellType.GREEN:
+            case GameModel.CellType.Red:
                 ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                 break;
-            case GameModel.CellType.YELLOW:
+            case GameModel.CellType.Orange:
                 ProtoBuf.ProtoWriter.WriteInt32(20, dest);
                 break;
-            case GameModel.CellType.BLUE:
+            case GameModel.CellType.Yellow:
                 ProtoBuf.ProtoWriter.WriteInt32(30, dest);
                 break;
-            case GameModel.CellType.PURPLE:
+            case GameModel.CellType.Green:
                 ProtoBuf.ProtoWriter.WriteInt32(40, dest);
                 break;
-            case GameModel.CellType.ORANGE:
+            case GameModel.CellType.Cyan:
                 ProtoBuf.ProtoWriter.WriteInt32(50, dest);
                 break;
-            case GameModel.CellType.BROWN:
+            case GameModel.CellType.Blue:
                 ProtoBuf.ProtoWriter.WriteInt32(60, dest);
                 break;
-            case GameModel.CellType.GRAY:
+            case GameModel.CellType.Purple:
                 ProtoBuf.ProtoWriter.WriteInt32(70, dest);
                 break;
-            case GameModel.CellType.WHITE:
+            case GameModel.CellType.White:
                 ProtoBuf.ProtoWriter.WriteInt32(80, dest);
                 break;
-            case GameModel.CellType.BREAKING:
+            case GameModel.CellType.HoleWood:
                 ProtoBuf.ProtoWriter.WriteInt32(1000, dest);
                 break;
-            case GameModel.CellType.NORMAL:
+            case GameModel.CellType.HoleIron:
                 ProtoBuf.ProtoWriter.WriteInt32(1010, dest);
                 break;
-            case GameModel.CellType.COLOR_SELECT:
+            case GameModel.CellType.HoleStone:
                 ProtoBuf.ProtoWriter.WriteInt32(1020, dest);
                 break;
             default:
@@ -1390,18 +1392,18 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     int rawKey = source.ReadInt32();
                     switch (rawKey)
                     {
-                        case 0: finalKey = GameModel.CellType.RED; break;
-                        case 10: finalKey = GameModel.CellType.GREEN; break;
-                        case 20: finalKey = GameModel.CellType.YELLOW; break;
-                        case 30: finalKey = GameModel.CellType.BLUE; break;
-                        case 40: finalKey = GameModel.CellType.PURPLE; break;
-                        case 50: finalKey = GameModel.CellType.ORANGE; break;
-                        case 60: finalKey = GameModel.CellType.BROWN; break;
-                        case 70: finalKey = GameModel.CellType.GRAY; break;
-                        case 80: finalKey = GameModel.CellType.WHITE; break;
-                        case 1000: finalKey = GameModel.CellType.BREAKING; break;
-                        case 1010: finalKey = GameModel.CellType.NORMAL; break;
-                        case 1020: finalKey = GameModel.CellType.COLOR_SELECT; break;
+                        case 0: finalKey = GameModel.CellType.None; break;
+                        case 10: finalKey = GameModel.CellType.Red; break;
+                        case 20: finalKey = GameModel.CellType.Orange; break;
+                        case 30: finalKey = GameModel.CellType.Yellow; break;
+                        case 40: finalKey = GameModel.CellType.Green; break;
+                        case 50: finalKey = GameModel.CellType.Cyan; break;
+                        case 60: finalKey = GameModel.CellType.Blue; break;
+                        case 70: finalKey = GameModel.CellType.Purple; break;
+                        case 80: finalKey = GameModel.CellType.White; break;
+                        case 1000: finalKey = GameModel.CellType.HoleWood; break;
+                        case 1010: finalKey = GameModel.CellType.HoleIron; break;
+                        case 1020: finalKey = GameModel.CellType.HoleStone; break;
                         // An unknown cell code in a map key throws, and that aborts the whole
                         // enclosing read.
                         default: source.ThrowEnumException(typeof(GameModel.CellType), rawKey); break;
@@ -1428,25 +1430,25 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.EffectType.NONE:
+            case GameModel.EffectType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.EffectType.TIME_BOMB_FUSE:
+            case GameModel.EffectType.NineCells:
                 ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                 break;
-            case GameModel.EffectType.HYPER_COLOR:
+            case GameModel.EffectType.Horizontal:
                 ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                 break;
-            case GameModel.EffectType.PLANE:
+            case GameModel.EffectType.Random:
                 ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                 break;
-            case GameModel.EffectType.BOMB:
+            case GameModel.EffectType.Vertical:
                 ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                 break;
-            case GameModel.EffectType.BOX:
+            case GameModel.EffectType.BothLines:
                 ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                 break;
-            case GameModel.EffectType.COIN:
+            case GameModel.EffectType.HyperColor:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
             default:
@@ -1472,13 +1474,13 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     int rawKey = source.ReadInt32();
                     switch (rawKey)
                     {
-                        case 0: finalKey = GameModel.EffectType.NONE; break;
-                        case 1: finalKey = GameModel.EffectType.TIME_BOMB_FUSE; break;
-                        case 2: finalKey = GameModel.EffectType.HYPER_COLOR; break;
-                        case 7: finalKey = GameModel.EffectType.PLANE; break;
-                        case 8: finalKey = GameModel.EffectType.BOMB; break;
-                        case 10: finalKey = GameModel.EffectType.BOX; break;
-                        case 100: finalKey = GameModel.EffectType.COIN; break;
+                        case 0: finalKey = GameModel.EffectType.None; break;
+                        case 1: finalKey = GameModel.EffectType.NineCells; break;
+                        case 2: finalKey = GameModel.EffectType.Horizontal; break;
+                        case 7: finalKey = GameModel.EffectType.Random; break;
+                        case 8: finalKey = GameModel.EffectType.Vertical; break;
+                        case 10: finalKey = GameModel.EffectType.BothLines; break;
+                        case 100: finalKey = GameModel.EffectType.HyperColor; break;
                         // An unknown effect code in a key throws.
                         default: source.ThrowEnumException(typeof(GameModel.EffectType), rawKey); break;
                     }
@@ -1602,27 +1604,27 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
     {
         var variant = obj.Key;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-        // Booster codes are steps of 100, from 0 to 700. NONE maps to 700, not 0, so NONE is
-        // stored as a non-zero number. The entry is written even when the key is the enum default,
-        // because pair keys are not skipped on default.
+        // Booster codes are steps of 100, from 0 to 700, each equal to the member's value. The
+        // entry is written even when the key is the enum default, because pair keys are not skipped
+        // on default.
         switch (variant)
         {
-            case GameModel.BoosterType.EXTRA_MOVES_CLASSIC:
+            case GameModel.BoosterType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.BoosterType.MIX_CLASSIC:
+            case GameModel.BoosterType.Shuffle:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
-            case GameModel.BoosterType.CREATE_HYPER_CLASSIC:
+            case GameModel.BoosterType.Moves:
                 ProtoBuf.ProtoWriter.WriteInt32(200, dest);
                 break;
-            case GameModel.BoosterType.HINT_CLASSIC:
+            case GameModel.BoosterType.RemoveItem:
                 ProtoBuf.ProtoWriter.WriteInt32(300, dest);
                 break;
-            case GameModel.BoosterType.EXTRA_MOVES:
+            case GameModel.BoosterType.Hypercolor:
                 ProtoBuf.ProtoWriter.WriteInt32(400, dest);
                 break;
-            case GameModel.BoosterType.RESTART:
+            case GameModel.BoosterType.Horizontal:
                 ProtoBuf.ProtoWriter.WriteInt32(500, dest);
                 break;
             // Reading a repeated dictionary field ends up on the ICollection Add call just above.
@@ -1630,10 +1632,10 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
             // a stream that repeats a key, or that is read on top of an object whose dictionary
             // already holds that key, fails part way through the read. The entries read before the
             // duplicate stay in the dictionary.
-            case GameModel.BoosterType.ADD_COIN:
+            case GameModel.BoosterType.Vertical:
                 ProtoBuf.ProtoWriter.WriteInt32(600, dest);
                 break;
-            case GameModel.BoosterType.NONE:
+            case GameModel.BoosterType.BothLines:
                 ProtoBuf.ProtoWriter.WriteInt32(700, dest);
                 break;
             default:
@@ -1659,14 +1661,14 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     int rawKey = source.ReadInt32();
                     switch (rawKey)
                     {
-                        case 0: finalKey = GameModel.BoosterType.EXTRA_MOVES_CLASSIC; break;
-                        case 100: finalKey = GameModel.BoosterType.MIX_CLASSIC; break;
-                        case 200: finalKey = GameModel.BoosterType.CREATE_HYPER_CLASSIC; break;
-                        case 300: finalKey = GameModel.BoosterType.HINT_CLASSIC; break;
-                        case 400: finalKey = GameModel.BoosterType.EXTRA_MOVES; break;
-                        case 500: finalKey = GameModel.BoosterType.RESTART; break;
-                        case 600: finalKey = GameModel.BoosterType.ADD_COIN; break;
-                        case 700: finalKey = GameModel.BoosterType.NONE; break;
+                        case 0: finalKey = GameModel.BoosterType.None; break;
+                        case 100: finalKey = GameModel.BoosterType.Shuffle; break;
+                        case 200: finalKey = GameModel.BoosterType.Moves; break;
+                        case 300: finalKey = GameModel.BoosterType.RemoveItem; break;
+                        case 400: finalKey = GameModel.BoosterType.Hypercolor; break;
+                        case 500: finalKey = GameModel.BoosterType.Horizontal; break;
+                        case 600: finalKey = GameModel.BoosterType.Vertical; break;
+                        case 700: finalKey = GameModel.BoosterType.BothLines; break;
                         // An unknown booster code throws, including any code that is not a
                         // multiple of 100 between 0 and 700.
                         default: source.ThrowEnumException(typeof(GameModel.BoosterType), rawKey); break;
@@ -1692,28 +1694,28 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.BoosterType.EXTRA_MOVES_CLASSIC:
+            case GameModel.BoosterType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.BoosterType.MIX_CLASSIC:
+            case GameModel.BoosterType.Shuffle:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
-            case GameModel.BoosterType.CREATE_HYPER_CLASSIC:
+            case GameModel.BoosterType.Moves:
                 ProtoBuf.ProtoWriter.WriteInt32(200, dest);
                 break;
-            case GameModel.BoosterType.HINT_CLASSIC:
+            case GameModel.BoosterType.RemoveItem:
                 ProtoBuf.ProtoWriter.WriteInt32(300, dest);
                 break;
-            case GameModel.BoosterType.EXTRA_MOVES:
+            case GameModel.BoosterType.Hypercolor:
                 ProtoBuf.ProtoWriter.WriteInt32(400, dest);
                 break;
-            case GameModel.BoosterType.RESTART:
+            case GameModel.BoosterType.Horizontal:
                 ProtoBuf.ProtoWriter.WriteInt32(500, dest);
                 break;
-            case GameModel.BoosterType.ADD_COIN:
+            case GameModel.BoosterType.Vertical:
                 ProtoBuf.ProtoWriter.WriteInt32(600, dest);
                 break;
-            case GameModel.BoosterType.NONE:
+            case GameModel.BoosterType.BothLines:
                 ProtoBuf.ProtoWriter.WriteInt32(700, dest);
                 break;
             default:
@@ -1739,14 +1741,14 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     int rawKey = source.ReadInt32();
                     switch (rawKey)
                     {
-                        case 0: finalKey = GameModel.BoosterType.EXTRA_MOVES_CLASSIC; break;
-                        case 100: finalKey = GameModel.BoosterType.MIX_CLASSIC; break;
-                        case 200: finalKey = GameModel.BoosterType.CREATE_HYPER_CLASSIC; break;
-                        case 300: finalKey = GameModel.BoosterType.HINT_CLASSIC; break;
-                        case 400: finalKey = GameModel.BoosterType.EXTRA_MOVES; break;
-                        case 500: finalKey = GameModel.BoosterType.RESTART; break;
-                        case 600: finalKey = GameModel.BoosterType.ADD_COIN; break;
-                        case 700: finalKey = GameModel.BoosterType.NONE; break;
+                        case 0: finalKey = GameModel.BoosterType.None; break;
+                        case 100: finalKey = GameModel.BoosterType.Shuffle; break;
+                        case 200: finalKey = GameModel.BoosterType.Moves; break;
+                        case 300: finalKey = GameModel.BoosterType.RemoveItem; break;
+                        case 400: finalKey = GameModel.BoosterType.Hypercolor; break;
+                        case 500: finalKey = GameModel.BoosterType.Horizontal; break;
+                        case 600: finalKey = GameModel.BoosterType.Vertical; break;
+                        case 700: finalKey = GameModel.BoosterType.BothLines; break;
                         default: source.ThrowEnumException(typeof(GameModel.BoosterType), rawKey); break;
                     }
                     break;
@@ -1768,45 +1770,44 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
     {
         var variant = obj.Key;
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-        // Tutorial codes skip 300. DEFAULT is 0, USE_BOOSTER is 100 and CREATE_HYPER is 200.
-        // USE_HINT_ON_LEVEL1 through USE_HINT_ON_LEVEL9 run from 400 to 1200. For example, level 5
-        // is stored as 800. Reading 300 throws.
+        // Tutorial codes skip 300. None is 0, Swap is 100 and PowerUp is 200. Hyperstar through
+        // Welcome run from 400 to 1200. For example, Shop is stored as 800. Reading 300 throws.
         switch (variant)
         {
-            case GameModel.TutorialType.DEFAULT:
+            case GameModel.TutorialType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.TutorialType.USE_BOOSTER:
+            case GameModel.TutorialType.Swap:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
-            case GameModel.TutorialType.CREATE_HYPER:
+            case GameModel.TutorialType.PowerUp:
                 ProtoBuf.ProtoWriter.WriteInt32(200, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL1:
+            case GameModel.TutorialType.Hyperstar:
                 ProtoBuf.ProtoWriter.WriteInt32(400, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL2:
+            case GameModel.TutorialType.BoosterRemove:
                 ProtoBuf.ProtoWriter.WriteInt32(500, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL3:
+            case GameModel.TutorialType.BoosterShuffle:
                 ProtoBuf.ProtoWriter.WriteInt32(600, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL4:
+            case GameModel.TutorialType.BoosterMoves:
                 ProtoBuf.ProtoWriter.WriteInt32(700, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL5:
+            case GameModel.TutorialType.Shop:
                 ProtoBuf.ProtoWriter.WriteInt32(800, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL6:
+            case GameModel.TutorialType.Block:
                 ProtoBuf.ProtoWriter.WriteInt32(900, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL7:
+            case GameModel.TutorialType.Collect:
                 ProtoBuf.ProtoWriter.WriteInt32(1000, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL8:
+            case GameModel.TutorialType.PreGameBoosters:
                 ProtoBuf.ProtoWriter.WriteInt32(1100, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL9:
+            case GameModel.TutorialType.Welcome:
                 ProtoBuf.ProtoWriter.WriteInt32(1200, dest);
                 break;
             default:
@@ -1833,18 +1834,18 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     int rawKey = source.ReadInt32();
                     switch (rawKey)
                     {
-                        case 0: finalKey = GameModel.TutorialType.DEFAULT; break;
-                        case 100: finalKey = GameModel.TutorialType.USE_BOOSTER; break;
-                        case 200: finalKey = GameModel.TutorialType.CREATE_HYPER; break;
-                        case 400: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL1; break;
-                        case 500: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL2; break;
-                        case 600: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL3; break;
-                        case 700: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL4; break;
-                        case 800: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL5; break;
-                        case 900: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL6; break;
-                        case 1000: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL7; break;
-                        case 1100: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL8; break;
-                        case 1200: finalKey = GameModel.TutorialType.USE_HINT_ON_LEVEL9; break;
+                        case 0: finalKey = GameModel.TutorialType.None; break;
+                        case 100: finalKey = GameModel.TutorialType.Swap; break;
+                        case 200: finalKey = GameModel.TutorialType.PowerUp; break;
+                        case 400: finalKey = GameModel.TutorialType.Hyperstar; break;
+                        case 500: finalKey = GameModel.TutorialType.BoosterRemove; break;
+                        case 600: finalKey = GameModel.TutorialType.BoosterShuffle; break;
+                        case 700: finalKey = GameModel.TutorialType.BoosterMoves; break;
+                        case 800: finalKey = GameModel.TutorialType.Shop; break;
+                        case 900: finalKey = GameModel.TutorialType.Block; break;
+                        case 1000: finalKey = GameModel.TutorialType.Collect; break;
+                        case 1100: finalKey = GameModel.TutorialType.PreGameBoosters; break;
+                        case 1200: finalKey = GameModel.TutorialType.Welcome; break;
                         // An unknown tutorial code throws.
                         default: source.ThrowEnumException(typeof(GameModel.TutorialType), rawKey); break;
                     }
@@ -1903,8 +1904,8 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         return value;
     }
     /// <summary>
-    /// A bare enum is written as field 1 holding the mapped code. For example, BLUE is stored as
-    /// 30, not as its enum number.
+    /// A bare enum is written as field 1 holding the mapped code. For example, Blue is stored as
+    /// 60.
     /// </summary>
     private static void Write(GameModel.CellType obj, ProtoBuf.ProtoWriter dest)
     {
@@ -1912,40 +1913,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.CellType.RED:
+            case GameModel.CellType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.CellType.GREEN:
+            case GameModel.CellType.Red:
                 ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                 break;
-            case GameModel.CellType.YELLOW:
+            case GameModel.CellType.Orange:
                 ProtoBuf.ProtoWriter.WriteInt32(20, dest);
                 break;
-            case GameModel.CellType.BLUE:
+            case GameModel.CellType.Yellow:
                 ProtoBuf.ProtoWriter.WriteInt32(30, dest);
                 break;
-            case GameModel.CellType.PURPLE:
+            case GameModel.CellType.Green:
                 ProtoBuf.ProtoWriter.WriteInt32(40, dest);
                 break;
-            case GameModel.CellType.ORANGE:
+            case GameModel.CellType.Cyan:
                 ProtoBuf.ProtoWriter.WriteInt32(50, dest);
                 break;
-            case GameModel.CellType.BROWN:
+            case GameModel.CellType.Blue:
                 ProtoBuf.ProtoWriter.WriteInt32(60, dest);
                 break;
-            case GameModel.CellType.GRAY:
+            case GameModel.CellType.Purple:
                 ProtoBuf.ProtoWriter.WriteInt32(70, dest);
                 break;
-            case GameModel.CellType.WHITE:
+            case GameModel.CellType.White:
                 ProtoBuf.ProtoWriter.WriteInt32(80, dest);
                 break;
-            case GameModel.CellType.BREAKING:
+            case GameModel.CellType.HoleWood:
                 ProtoBuf.ProtoWriter.WriteInt32(1000, dest);
                 break;
-            case GameModel.CellType.NORMAL:
+            case GameModel.CellType.HoleIron:
                 ProtoBuf.ProtoWriter.WriteInt32(1010, dest);
                 break;
-            case GameModel.CellType.COLOR_SELECT:
+            case GameModel.CellType.HoleStone:
                 ProtoBuf.ProtoWriter.WriteInt32(1020, dest);
                 break;
             default:
@@ -1966,40 +1967,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         switch (raw)
         {
             case 0:
-                result = GameModel.CellType.RED;
+                result = GameModel.CellType.None;
                 break;
             case 10:
-                result = GameModel.CellType.GREEN;
+                result = GameModel.CellType.Red;
                 break;
             case 20:
-                result = GameModel.CellType.YELLOW;
+                result = GameModel.CellType.Orange;
                 break;
             case 30:
-                result = GameModel.CellType.BLUE;
+                result = GameModel.CellType.Yellow;
                 break;
             case 40:
-                result = GameModel.CellType.PURPLE;
+                result = GameModel.CellType.Green;
                 break;
             case 50:
-                result = GameModel.CellType.ORANGE;
+                result = GameModel.CellType.Cyan;
                 break;
             case 60:
-                result = GameModel.CellType.BROWN;
+                result = GameModel.CellType.Blue;
                 break;
             case 70:
-                result = GameModel.CellType.GRAY;
+                result = GameModel.CellType.Purple;
                 break;
             case 80:
-                result = GameModel.CellType.WHITE;
+                result = GameModel.CellType.White;
                 break;
             case 1000:
-                result = GameModel.CellType.BREAKING;
+                result = GameModel.CellType.HoleWood;
                 break;
             case 1010:
-                result = GameModel.CellType.NORMAL;
+                result = GameModel.CellType.HoleIron;
                 break;
             case 1020:
-                result = GameModel.CellType.COLOR_SELECT;
+                result = GameModel.CellType.HoleStone;
                 break;
             default:
                 // An unknown code throws, so the default result is never returned for bad input.
@@ -2014,25 +2015,25 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.EffectType.NONE:
+            case GameModel.EffectType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.EffectType.TIME_BOMB_FUSE:
+            case GameModel.EffectType.NineCells:
                 ProtoBuf.ProtoWriter.WriteInt32(1, dest);
                 break;
-            case GameModel.EffectType.HYPER_COLOR:
+            case GameModel.EffectType.Horizontal:
                 ProtoBuf.ProtoWriter.WriteInt32(2, dest);
                 break;
-            case GameModel.EffectType.PLANE:
+            case GameModel.EffectType.Random:
                 ProtoBuf.ProtoWriter.WriteInt32(7, dest);
                 break;
-            case GameModel.EffectType.BOMB:
+            case GameModel.EffectType.Vertical:
                 ProtoBuf.ProtoWriter.WriteInt32(8, dest);
                 break;
-            case GameModel.EffectType.BOX:
+            case GameModel.EffectType.BothLines:
                 ProtoBuf.ProtoWriter.WriteInt32(10, dest);
                 break;
-            case GameModel.EffectType.COIN:
+            case GameModel.EffectType.HyperColor:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
             default:
@@ -2052,25 +2053,25 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         switch (raw)
         {
             case 0:
-                result = GameModel.EffectType.NONE;
+                result = GameModel.EffectType.None;
                 break;
             case 1:
-                result = GameModel.EffectType.TIME_BOMB_FUSE;
+                result = GameModel.EffectType.NineCells;
                 break;
             case 2:
-                result = GameModel.EffectType.HYPER_COLOR;
+                result = GameModel.EffectType.Horizontal;
                 break;
             case 7:
-                result = GameModel.EffectType.PLANE;
+                result = GameModel.EffectType.Random;
                 break;
             case 8:
-                result = GameModel.EffectType.BOMB;
+                result = GameModel.EffectType.Vertical;
                 break;
             case 10:
-                result = GameModel.EffectType.BOX;
+                result = GameModel.EffectType.BothLines;
                 break;
             case 100:
-                result = GameModel.EffectType.COIN;
+                result = GameModel.EffectType.HyperColor;
                 break;
             default:
                 // An unknown effect code throws.
@@ -2085,28 +2086,28 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.BoosterType.EXTRA_MOVES_CLASSIC:
+            case GameModel.BoosterType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.BoosterType.MIX_CLASSIC:
+            case GameModel.BoosterType.Shuffle:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
-            case GameModel.BoosterType.CREATE_HYPER_CLASSIC:
+            case GameModel.BoosterType.Moves:
                 ProtoBuf.ProtoWriter.WriteInt32(200, dest);
                 break;
-            case GameModel.BoosterType.HINT_CLASSIC:
+            case GameModel.BoosterType.RemoveItem:
                 ProtoBuf.ProtoWriter.WriteInt32(300, dest);
                 break;
-            case GameModel.BoosterType.EXTRA_MOVES:
+            case GameModel.BoosterType.Hypercolor:
                 ProtoBuf.ProtoWriter.WriteInt32(400, dest);
                 break;
-            case GameModel.BoosterType.RESTART:
+            case GameModel.BoosterType.Horizontal:
                 ProtoBuf.ProtoWriter.WriteInt32(500, dest);
                 break;
-            case GameModel.BoosterType.ADD_COIN:
+            case GameModel.BoosterType.Vertical:
                 ProtoBuf.ProtoWriter.WriteInt32(600, dest);
                 break;
-            case GameModel.BoosterType.NONE:
+            case GameModel.BoosterType.BothLines:
                 ProtoBuf.ProtoWriter.WriteInt32(700, dest);
                 break;
             default:
@@ -2126,28 +2127,28 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         switch (raw)
         {
             case 0:
-                result = GameModel.BoosterType.EXTRA_MOVES_CLASSIC;
+                result = GameModel.BoosterType.None;
                 break;
             case 100:
-                result = GameModel.BoosterType.MIX_CLASSIC;
+                result = GameModel.BoosterType.Shuffle;
                 break;
             case 200:
-                result = GameModel.BoosterType.CREATE_HYPER_CLASSIC;
+                result = GameModel.BoosterType.Moves;
                 break;
             case 300:
-                result = GameModel.BoosterType.HINT_CLASSIC;
+                result = GameModel.BoosterType.RemoveItem;
                 break;
             case 400:
-                result = GameModel.BoosterType.EXTRA_MOVES;
+                result = GameModel.BoosterType.Hypercolor;
                 break;
             case 500:
-                result = GameModel.BoosterType.RESTART;
+                result = GameModel.BoosterType.Horizontal;
                 break;
             case 600:
-                result = GameModel.BoosterType.ADD_COIN;
+                result = GameModel.BoosterType.Vertical;
                 break;
             case 700:
-                result = GameModel.BoosterType.NONE;
+                result = GameModel.BoosterType.BothLines;
                 break;
             default:
                 // An unknown booster code throws.
@@ -2162,40 +2163,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
         switch (variant)
         {
-            case GameModel.TutorialType.DEFAULT:
+            case GameModel.TutorialType.None:
                 ProtoBuf.ProtoWriter.WriteInt32(0, dest);
                 break;
-            case GameModel.TutorialType.USE_BOOSTER:
+            case GameModel.TutorialType.Swap:
                 ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                 break;
-            case GameModel.TutorialType.CREATE_HYPER:
+            case GameModel.TutorialType.PowerUp:
                 ProtoBuf.ProtoWriter.WriteInt32(200, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL1:
+            case GameModel.TutorialType.Hyperstar:
                 ProtoBuf.ProtoWriter.WriteInt32(400, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL2:
+            case GameModel.TutorialType.BoosterRemove:
                 ProtoBuf.ProtoWriter.WriteInt32(500, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL3:
+            case GameModel.TutorialType.BoosterShuffle:
                 ProtoBuf.ProtoWriter.WriteInt32(600, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL4:
+            case GameModel.TutorialType.BoosterMoves:
                 ProtoBuf.ProtoWriter.WriteInt32(700, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL5:
+            case GameModel.TutorialType.Shop:
                 ProtoBuf.ProtoWriter.WriteInt32(800, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL6:
+            case GameModel.TutorialType.Block:
                 ProtoBuf.ProtoWriter.WriteInt32(900, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL7:
+            case GameModel.TutorialType.Collect:
                 ProtoBuf.ProtoWriter.WriteInt32(1000, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL8:
+            case GameModel.TutorialType.PreGameBoosters:
                 ProtoBuf.ProtoWriter.WriteInt32(1100, dest);
                 break;
-            case GameModel.TutorialType.USE_HINT_ON_LEVEL9:
+            case GameModel.TutorialType.Welcome:
                 ProtoBuf.ProtoWriter.WriteInt32(1200, dest);
                 break;
             default:
@@ -2214,40 +2215,40 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
         switch (raw)
         {
             case 0:
-                result = GameModel.TutorialType.DEFAULT;
+                result = GameModel.TutorialType.None;
                 break;
             case 100:
-                result = GameModel.TutorialType.USE_BOOSTER;
+                result = GameModel.TutorialType.Swap;
                 break;
             case 200:
-                result = GameModel.TutorialType.CREATE_HYPER;
+                result = GameModel.TutorialType.PowerUp;
                 break;
             case 400:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL1;
+                result = GameModel.TutorialType.Hyperstar;
                 break;
             case 500:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL2;
+                result = GameModel.TutorialType.BoosterRemove;
                 break;
             case 600:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL3;
+                result = GameModel.TutorialType.BoosterShuffle;
                 break;
             case 700:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL4;
+                result = GameModel.TutorialType.BoosterMoves;
                 break;
             case 800:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL5;
+                result = GameModel.TutorialType.Shop;
                 break;
             case 900:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL6;
+                result = GameModel.TutorialType.Block;
                 break;
             case 1000:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL7;
+                result = GameModel.TutorialType.Collect;
                 break;
             case 1100:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL8;
+                result = GameModel.TutorialType.PreGameBoosters;
                 break;
             case 1200:
-                result = GameModel.TutorialType.USE_HINT_ON_LEVEL9;
+                result = GameModel.TutorialType.Welcome;
                 break;
             default:
                 // An unknown tutorial code throws.
