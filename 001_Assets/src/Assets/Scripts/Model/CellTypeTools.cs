@@ -10,18 +10,18 @@ namespace Assets.Scripts.Model
         /// <summary>
         /// Only the eight colored item types count as items; every other cell type returns false.
         /// </summary>
-        public static bool IsItem(GameModel.CellType cellType)
+        public static bool IsItem(this GameModel.CellType cellType)
         {
             switch (cellType)
             {
-                case GameModel.CellType.ItemBlue:
-                case GameModel.CellType.ItemGreen:
-                case GameModel.CellType.ItemOrange:
-                case GameModel.CellType.ItemPurple:
-                case GameModel.CellType.ItemPink:
-                case GameModel.CellType.ItemTurq:
-                case GameModel.CellType.ItemWhite:
-                case GameModel.CellType.ItemYellow:
+                case GameModel.CellType.Blue:
+                case GameModel.CellType.Green:
+                case GameModel.CellType.Orange:
+                case GameModel.CellType.Purple:
+                case GameModel.CellType.Red:
+                case GameModel.CellType.Cyan:
+                case GameModel.CellType.White:
+                case GameModel.CellType.Yellow:
                     return true;
             }
             return false;
@@ -37,22 +37,22 @@ namespace Assets.Scripts.Model
                 default:
                     return Color.white;
 
-                case GameModel.CellType.ItemYellow:
+                case GameModel.CellType.Yellow:
                     return new Color32(255, 255, 59, 255);
-                // ItemBlue returns a reddish tint; the name and the color do not agree.
-                case GameModel.CellType.ItemBlue:
+                // Blue returns a reddish tint; the name and the color do not agree.
+                case GameModel.CellType.Blue:
                     return new Color32(255, 131, 131, 255);
-                case GameModel.CellType.ItemPurple:
+                case GameModel.CellType.Purple:
                     return new Color32(145, 148, 255, 255);
-                case GameModel.CellType.ItemPink:
+                case GameModel.CellType.Red:
                     return new Color32(255, 53, 218, 255);
-                case GameModel.CellType.ItemWhite:
+                case GameModel.CellType.White:
                     return new Color32(240, 240, 240, 255);
-                case GameModel.CellType.ItemGreen:
+                case GameModel.CellType.Green:
                     return new Color32(44, 255, 114, 255);
-                case GameModel.CellType.ItemOrange:
+                case GameModel.CellType.Orange:
                     return new Color32(253, 164, 66, 255);
-                case GameModel.CellType.ItemTurq:
+                case GameModel.CellType.Cyan:
                     return new Color32(0, 200, 200, 255);
             }
         }

@@ -331,12 +331,12 @@ namespace Assets.Scripts.Model
 		public void RemoveItemOnClick(int x, int y)
 		{
 			if (!cells[y][x].CellType.IsItem() || IsDestroyed(x, y) || !ItemRemoveOnClick ||
-				cells[y][x].EffectType == EffectType.SpecialHyperColorCombined)
+				cells[y][x].EffectType == EffectType.HyperColor)
 				return;
 			int count;
-			if (!context.Player.Boosters.TryGetValue(BoosterType.ItemRemove, out count) || count <= 0)
+			if (!context.Player.Boosters.TryGetValue(BoosterType.RemoveItem, out count) || count <= 0)
 				return;
-			context.Player.Boosters[BoosterType.ItemRemove] = count - 1;
+			context.Player.Boosters[BoosterType.RemoveItem] = count - 1;
 			cells[y][x].Flags |= CellFlags.Destroy;
 			ItemRemoveOnClick = false;
 			WorldVersion++;
@@ -376,7 +376,7 @@ namespace Assets.Scripts.Model
 			return cells[y][x].CellType == cellType
 				&& (!checkBusy || !cells[y][x].ItemController.IsBusy)
 				&& (!checkBlock || (cells[y][x].Flags & CellFlags.Blocked) != CellFlags.Blocked)
-				&& (!checkHyper || cells[y][x].EffectType != EffectType.SpecialHyperColorCombined);
+				&& (!checkHyper || cells[y][x].EffectType != EffectType.HyperColor);
 		}
 
 		/// <summary>
@@ -701,7 +701,7 @@ namespace Assets.Scripts.Model
 			}
 			var position = GetPosition(result.SwapX, result.SwapY);
 			GenerateSpecial(result.SwapX, result.SwapY, context.Player.CurrentGame.HyperColorCreated
-				? EffectType.SpecialBomb : EffectType.SpecialHyperColorCombined, true);
+				? EffectType.BothLines : EffectType.HyperColor, true);
 			context.Player.CurrentGame.HyperColorCreated = true; 
 			for (int i = 0; i < pattern.Length;)
 			{
@@ -722,7 +722,7 @@ namespace Assets.Scripts.Model
 		public Vector3 GenerateSpecialHorizontal(int y, CountItemsResult result)
 		{
 			var swapIndex = result.GenerateSwapIndex();
-			GenerateSpecial(swapIndex, y, result.Count < 5 ? EffectType.SpecialHorizontal : EffectType.SpecialBomb, true);
+			GenerateSpecial(swapIndex, y, result.Count < 5 ? EffectType.Horizontal : EffectType.BothLines, true);
 			var spt = GetPosition(swapIndex, y);
 			for (int x = result.MinIndex; x <= result.MaxIndex; x++)
 			{
@@ -737,7 +737,7 @@ namespace Assets.Scripts.Model
 		public Vector3 GenerateSpecialVertical(int x, CountItemsResult result)
 		{
 			var swapIndex = result.GenerateSwapIndex();
-			GenerateSpecial(x, swapIndex, result.Count < 5 ? EffectType.SpecialVertical : EffectType.SpecialBomb, true);
+			GenerateSpecial(x, swapIndex, result.Count < 5 ? EffectType.Vertical : EffectType.BothLines, true);
 			var spt = GetPosition(x, swapIndex);
 			for (int y = result.MinIndex; y <= result.MaxIndex; y++)
 			{
@@ -761,13 +761,13 @@ namespace Assets.Scripts.Model
 			cell.Flags = CellFlags.None;
 			cell.ItemController.Effect = effectType;
 			cells[y][x] = cell;
-			bool showTutorial = effectType ==(EffectType.SpecialHorizontal) ||
-				effectType == (EffectType.SpecialVertical) ||
-				effectType == (EffectType.SpecialBomb) || effectType == (EffectType.SpecialHyperColorCombined);
+			bool showTutorial = effectType ==(EffectType.Horizontal) ||
+				effectType == (EffectType.Vertical) ||
+				effectType == (EffectType.BothLines) || effectType == (EffectType.HyperColor);
 			if (showTutorial && context.ActivateTutorial == TutorialType.None)
 			{
-				var tutorial = effectType == (EffectType.SpecialHyperColorCombined)
-					? TutorialType.BombHyperColor615 : TutorialType.Lines;
+				var tutorial = effectType == (EffectType.HyperColor)
+					? TutorialType.Hyperstar : TutorialType.PowerUp;
 				if (!context.Player.CompletedTutorials.ContainsKey(tutorial))
 					context.ActivateTutorial = tutorial;
 			}
@@ -916,8 +916,8 @@ namespace Assets.Scripts.Model
 			var pairItemCell = cells[pairItem.Y][pairItem.X];
 			if (!originalCell.CellType.IsItem() || !pairItemCell.CellType.IsItem())
 				return false;
-			if (originalCell.EffectType != EffectType.SpecialHyperColorCombined
-				|| pairItemCell.EffectType == EffectType.SpecialHyperColorCombined)
+			if (originalCell.EffectType != EffectType.HyperColor
+				|| pairItemCell.EffectType == EffectType.HyperColor)
 				return false;
 			if (!MatchItem(originalItem.X, originalItem.Y, originalCell.CellType, true, false ,false)
 				|| !MatchItem(pairItem.X, pairItem.Y, pairItem.CellType, true, false, false))
@@ -964,8 +964,8 @@ namespace Assets.Scripts.Model
 					var effectType = rowV[x].EffectType;
 					if (effectType == EffectType.None)
 						continue;
-					if (effectType == EffectType.SpecialHyperColorCombined)
-						rowV[x].EffectType = EffectType.SpecialBomb;
+					if (effectType == EffectType.HyperColor)
+						rowV[x].EffectType = EffectType.BothLines;
 					rowV[x].Flags |= CellFlags.Destroy;
 					hasEffects = true;
 				}

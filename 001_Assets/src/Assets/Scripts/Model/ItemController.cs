@@ -130,7 +130,7 @@ namespace Assets.Scripts.Model
 			else
 			{
 				if (displayedEffect == GameModel.EffectType.Vertical ||
-					displayedEffect == GameModel.EffectType.CrossVertical)
+					displayedEffect == GameModel.EffectType.BothLines)
 				{
 					VerticalEffectHighlight.SetSprite(Context.VerticalEffectSprite);
 					VerticalEffectHighlight.gameObject.SetActive(true);
@@ -140,8 +140,8 @@ namespace Assets.Scripts.Model
 					VerticalEffectHighlight.gameObject.SetActive(false);
 				}
 
-				if (displayedEffect == GameModel.EffectType.Cross ||
-					displayedEffect == GameModel.EffectType.CrossVertical)
+				if (displayedEffect == GameModel.EffectType.Horizontal ||
+					displayedEffect == GameModel.EffectType.BothLines)
 				{
 					HorizontalEffectHighlight.SetSprite(Context.HorizontalEffectSprite);
 					HorizontalEffectHighlight.gameObject.SetActive(true);
@@ -152,7 +152,7 @@ namespace Assets.Scripts.Model
 				}
 
 				// Hyper swaps the main sprite itself, and only Activate restores it.
-				if (displayedEffect == GameModel.EffectType.Hyper)
+				if (displayedEffect == GameModel.EffectType.HyperColor)
 				{
 					Sprite.SetSprite(Context.HyperEffectSprite);
 				}

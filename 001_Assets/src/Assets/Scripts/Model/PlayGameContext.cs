@@ -79,10 +79,10 @@ namespace Assets.Scripts.Model
             MovingSpritePool = globalController.GetMovingSpritePool();
 
             var itemSetup = globalController.GetItemSetup();
-            VerticalEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Brush).Sprite;
-            HorizontalEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Bomb).Sprite;
-            HyperEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Hyper).Sprite;
-            HyperEffectColor = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Hyper).Color;
+            VerticalEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Vertical).Sprite;
+            HorizontalEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.Horizontal).Sprite;
+            HyperEffectSprite = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.HyperColor).Sprite;
+            HyperEffectColor = itemSetup.FindEffect(levelDescriptor.GameStyle, EffectType.HyperColor).Color;
             BlockItem = itemSetup.FindBlock(levelDescriptor.GameStyle);
 
             // If several entries share the level's game style, the last one wins; if none match,
@@ -148,18 +148,18 @@ namespace Assets.Scripts.Model
             // 364 wide.
             progressWidth -= 6;
 
-            LevelModel.SpriteFirstResource.gameObject.SetActive(levelDescriptor.FirstResourceType != CellType.Empty);
-            LevelModel.TextFirstResource.gameObject.SetActive(levelDescriptor.FirstResourceType != CellType.Empty);
-            // A resource goal of Empty hides its sprite and counter; MapSprites lookup would throw
+            LevelModel.SpriteFirstResource.gameObject.SetActive(levelDescriptor.FirstResourceType != CellType.None);
+            LevelModel.TextFirstResource.gameObject.SetActive(levelDescriptor.FirstResourceType != CellType.None);
+            // A resource goal of None hides its sprite and counter; MapSprites lookup would throw
             // if the type were not among this style's items.
-            if (levelDescriptor.FirstResourceType != CellType.Empty)
+            if (levelDescriptor.FirstResourceType != CellType.None)
             {
                 LevelModel.SpriteFirstResource.SetSprite(MapSprites[levelDescriptor.FirstResourceType]);
             }
 
-            LevelModel.SpriteSecondResource.gameObject.SetActive(levelDescriptor.SecondResourceType != CellType.Empty);
-            LevelModel.TextSecondResource.gameObject.SetActive(levelDescriptor.SecondResourceType != CellType.Empty);
-            if (levelDescriptor.SecondResourceType != CellType.Empty)
+            LevelModel.SpriteSecondResource.gameObject.SetActive(levelDescriptor.SecondResourceType != CellType.None);
+            LevelModel.TextSecondResource.gameObject.SetActive(levelDescriptor.SecondResourceType != CellType.None);
+            if (levelDescriptor.SecondResourceType != CellType.None)
             {
                 LevelModel.SpriteSecondResource.SetSprite(MapSprites[levelDescriptor.SecondResourceType]);
             }
@@ -232,7 +232,7 @@ namespace Assets.Scripts.Model
 
         public void UpdateResourceAmount(bool force)
         {
-            if (LevelDescriptor.FirstResourceType != CellType.Empty)
+            if (LevelDescriptor.FirstResourceType != CellType.None)
             {
                 // CollectedItems is indexed with the goal type, so it needs an entry for each
                 // configured resource type.
@@ -245,7 +245,7 @@ namespace Assets.Scripts.Model
                 }
             }
 
-            if (LevelDescriptor.SecondResourceType != CellType.Empty)
+            if (LevelDescriptor.SecondResourceType != CellType.None)
             {
                 if (displayedSecondResource != Player.CurrentGame.CollectedItems[LevelDescriptor.SecondResourceType] || force)
                 {
@@ -279,10 +279,10 @@ namespace Assets.Scripts.Model
 
         public bool VictoryConditions()
         {
-            // A goal counts as met when collected is at least the required amount; an Empty goal
+            // A goal counts as met when collected is at least the required amount; a None goal
             // type is always met.
-            bool resource1Achieved = LevelDescriptor.FirstResourceType == CellType.Empty || !(LevelDescriptor.FirstResourceAmount > Player.CurrentGame.CollectedItems[LevelDescriptor.FirstResourceType]);
-            bool resource2Achieved = LevelDescriptor.SecondResourceType == CellType.Empty || !(LevelDescriptor.SecondResourceAmount > Player.CurrentGame.CollectedItems[LevelDescriptor.SecondResourceType]);
+            bool resource1Achieved = LevelDescriptor.FirstResourceType == CellType.None || !(LevelDescriptor.FirstResourceAmount > Player.CurrentGame.CollectedItems[LevelDescriptor.FirstResourceType]);
+            bool resource2Achieved = LevelDescriptor.SecondResourceType == CellType.None || !(LevelDescriptor.SecondResourceAmount > Player.CurrentGame.CollectedItems[LevelDescriptor.SecondResourceType]);
             bool blockedCellsDestroyed = !GridModel.HasBlockedCells();
 
             return resource1Achieved && resource2Achieved && blockedCellsDestroyed;
