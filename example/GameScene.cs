@@ -202,10 +202,19 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Presses the item at (x, y), drags it one cell by (dx, dy) in grid steps (dy 1 is a row
-		/// down), releases it and runs frames until the board is still.
+		/// Swaps as a finger does and runs frames until the board is still.
 		/// </summary>
 		public void Swap(int x, int y, int dx, int dy)
+		{
+			Drag(x, y, dx, dy);
+			RunUntilStill();
+		}
+
+		/// <summary>
+		/// Presses the item at (x, y), drags it one cell by (dx, dy) in grid steps (dy 1 is a row
+		/// down) and releases it.
+		/// </summary>
+		public void Drag(int x, int y, int dx, int dy)
 		{
 			var item = FindItem(x, y);
 			var from = (Vector2)Camera.WorldToScreenPoint(item.transform.position);
@@ -220,7 +229,6 @@ namespace Example
 				EngineLoop.Step();
 			}
 			item.gameObject.SendMessage("OnPress", false);
-			RunUntilStill();
 		}
 
 		private static readonly string Letters = ".ROYGCBPW";

@@ -118,8 +118,8 @@ namespace Assets.Scripts.Model
 			if (displayedEffect == Effect)
 				return;
 			// Markers wait until the respawn fall ends; displayedEffect is left unchanged so the
-			// change is applied on a later frame.
-			if(state.IsRespawn)
+			// change is applied on a later frame. A tile that went back to the pool has no state.
+			if(state == null || state.IsRespawn)
 				return;
 			displayedEffect = Effect;
 			if (displayedEffect == GameModel.EffectType.None)

@@ -17,10 +17,16 @@ namespace Assets.Scripts.Model
 
 		public MatchingPhase Phase { get; private set; }
 
+		private long stillWorldVersion = -1;
+
 		/// <summary>
-		/// True when the last step found a full, ready board with nothing to match and a move left.
+		/// True while the board is ready and unchanged since a step found it full, with nothing to
+		/// match and a move left.
 		/// </summary>
-		public bool IsStill { get; private set; }
+		public bool IsStill
+		{
+			get { return context.GridModel.IsReady && stillWorldVersion == context.GridModel.WorldVersion; }
+		}
 
 		public MatchingController(PlayGameContext context, CellDescriptor[][] cells)
 		{
@@ -32,7 +38,7 @@ namespace Assets.Scripts.Model
 		public void Update(float delta)
 		{
 			var gridModel = context.GridModel;
-			IsStill = false;
+			stillWorldVersion = -1;
 			if (!gridModel.IsReady)
 				return;
 			if (Phase == MatchingPhase.WaitAfterDestroy)
@@ -60,7 +66,7 @@ namespace Assets.Scripts.Model
 			else if (context.MovementDetector.CountMoves(true) == 0)
 				gridModel.Shuffle();
 			else
-				IsStill = true;
+				stillWorldVersion = gridModel.WorldVersion;
 		}
 
 		/// <summary>
