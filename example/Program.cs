@@ -29,13 +29,14 @@ namespace Example
 				int x, y;
 				var direction = swap.Length > 0 ? "<>^v".IndexOf(swap[swap.Length - 1]) : -1;
 				var parts = direction >= 0 ? swap.Substring(0, swap.Length - 1).Split(',') : new string[0];
-				if (parts.Length != 2 || !int.TryParse(parts[0], out x) || !int.TryParse(parts[1], out y) || direction < 0
-					|| scene.Context == null || scene.FindItem(x, y) == null)
+				int dx = direction == 0 ? -1 : direction == 1 ? 1 : 0, dy = direction == 2 ? -1 : direction == 3 ? 1 : 0;
+				if (scene.Context == null || parts.Length != 2 || !int.TryParse(parts[0], out x) || !int.TryParse(parts[1], out y)
+					|| scene.FindItem(x, y) == null || scene.FindItem(x + dx, y + dy) == null)
 				{
-					Console.WriteLine("Skipped swap '{0}': {1}", swap, scene.Context == null ? "the level has ended" : "not a swap of an item on the board");
+					Console.WriteLine("Skipped swap '{0}': {1}", swap, scene.Context == null ? "the level has ended" : "not a swap of two items on the board");
 					continue;
 				}
-				scene.Swap(x, y, direction == 0 ? -1 : direction == 1 ? 1 : 0, direction == 2 ? -1 : direction == 3 ? 1 : 0);
+				scene.Swap(x, y, dx, dy);
 				Console.WriteLine("After {0}:", swap);
 				if (scene.Context != null)
 					Console.WriteLine(scene.PrintBoard());

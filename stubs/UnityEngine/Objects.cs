@@ -41,7 +41,6 @@ namespace UnityEngine
 
 		public override bool Equals(object other) { return ReferenceEquals(this, other); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original)
 		{
@@ -64,18 +63,13 @@ namespace UnityEngine
 	public enum HideFlags
 	{
 		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 52,
-		HideAndDontSave = 61
+		HideInHierarchy = 1
 	}
 
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeFlag = true;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -155,7 +149,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
 
 		internal Component Clone()
 		{
@@ -195,7 +188,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
-		public Quaternion localRotation = Quaternion.identity;
+		public Quaternion localRotation;
 
 		public int childCount { get { return children.Count; } }
 
@@ -213,7 +206,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
 		/// <summary>
