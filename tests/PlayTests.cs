@@ -63,15 +63,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void SwapThatMakesARunUsesAMove()
-		{
-			var scene = Boards.Open(0, 10, Boards.RedRun);
-			scene.Swap(1, 4, 1, 0);
-			Assert.Equal(9, scene.MainModel.Player.CurrentGame.SwapLimit);
-			Assert.NotEqual(Boards.RedRun, Boards.Rows(scene));
-		}
-
-		[Fact]
 		public void SwapThatMakesNoRunSlidesBackForFree()
 		{
 			var scene = Boards.Open(0, 10, Boards.RedRun);
@@ -103,12 +94,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RunOfThreeGoesCountsTheGoalAndTheColumnRefills()
+		public void SwapThatMakesARunUsesAMoveAndTheRunGoes()
 		{
 			var scene = Boards.Open(1, 15, Boards.RedRun);
 			var game = scene.MainModel.Player.CurrentGame;
 			scene.Drag(1, 4, 1, 0);
 			Boards.StepUntilDestroyed(scene);
+			Assert.Equal(14, game.SwapLimit);
 			Assert.Equal(3, game.CollectedItems[CellType.Red]);
 			Assert.Equal(3 * MatchingController.ItemScore, game.Score);
 			Assert.Equal(3, Boards.Count(scene, c => c.CellType == CellType.None));
@@ -134,7 +126,7 @@ namespace Tests
 			Assert.Equal(1, Boards.Count(scene, c => c.EffectType != EffectType.None));
 
 			grid.DestroyAllEffects();
-			scene.Context.MatchingController.Update(0);
+			scene.Context.MatchingController.Update();
 			Assert.Equal("........", Boards.Rows(scene)[4]);
 		}
 

@@ -42,7 +42,6 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal double resumeAt;
-		internal Coroutine waitFor;
 		internal int frame;
 		internal bool done;
 	}
@@ -105,7 +104,7 @@ namespace UnityEngine
 			{
 				if (coroutine.done || coroutine.frame == Time.frameCount)
 					continue;
-				if (coroutine.waitFor != null && !coroutine.waitFor.done || Time.gameTime < coroutine.resumeAt - 1e-6)
+				if (Time.gameTime < coroutine.resumeAt - 1e-6)
 					continue;
 				Advance(coroutine);
 			}
@@ -212,7 +211,6 @@ namespace UnityEngine
 		private static void Advance(Coroutine coroutine)
 		{
 			coroutine.frame = Time.frameCount;
-			coroutine.waitFor = null;
 			while (coroutine.stack.Count > 0)
 			{
 				if (!coroutine.owner || !coroutine.owner.gameObject.activeInHierarchy)
@@ -231,7 +229,6 @@ namespace UnityEngine
 				}
 				if (current is WaitForSeconds wait)
 					coroutine.resumeAt = Time.gameTime + wait.seconds;
-				coroutine.waitFor = current as Coroutine;
 				return;
 			}
 			coroutine.done = true;

@@ -47,16 +47,12 @@ namespace UnityEngine
 			return EngineLoop.Instantiate((GameObject)original);
 		}
 
+		/// <summary>
+		/// The scripts destroy game objects only; with them go their children and components.
+		/// </summary>
 		public static void Destroy(Object obj)
 		{
-			var go = obj as GameObject;
-			if (go != null)
-				EngineLoop.Destroy(go);
-			else if (obj is Component c && obj)
-			{
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-			}
+			EngineLoop.Destroy((GameObject)obj);
 		}
 	}
 

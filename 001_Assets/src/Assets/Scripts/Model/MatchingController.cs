@@ -35,7 +35,7 @@ namespace Assets.Scripts.Model
 			Phase = MatchingPhase.Idle;
 		}
 
-		public void Update(float delta)
+		public void Update()
 		{
 			var gridModel = context.GridModel;
 			stillWorldVersion = -1;

@@ -145,7 +145,7 @@ namespace Assets.Scripts.Runtime
         {
             if (Context == null)
                 return;
-            Context.MatchingController.Update(Time.deltaTime);
+            Context.MatchingController.Update();
             Context.UpdateSwapLimit(false);
             Context.UpdateResourceAmount(false);
             Context.UpdateTimeProgress(false);
