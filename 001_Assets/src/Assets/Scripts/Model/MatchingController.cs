@@ -1,3 +1,4 @@
+using System.Linq;
 using GameModel;
 using UnityEngine;
 
@@ -61,7 +62,7 @@ namespace Assets.Scripts.Model
 				DestroyFlagged();
 				Phase = MatchingPhase.WaitAfterDestroy;
 			}
-			else if (HasEmptyCells())
+			else if (!Enumerable.Range(0, GridModel.Cols).All(gridModel.IsColReady))
 				Phase = MatchingPhase.WaitAfterDestroy;
 			else if (context.MovementDetector.CountMoves(true) == 0)
 				gridModel.Shuffle();
@@ -214,15 +215,6 @@ namespace Assets.Scripts.Model
 					context.GridModel.CreateItem(cellType, x, y, 0f);
 				}
 			}
-		}
-
-		private bool HasEmptyCells()
-		{
-			foreach (var row in cells)
-				foreach (var cell in row)
-					if (cell.CellType == CellType.None)
-						return true;
-			return false;
 		}
 
 		private bool HasFlag(CellFlags flag)
