@@ -18,6 +18,7 @@ namespace Example
 				Console.Error.WriteLine("usage: example SAVE_FOLDER LEVEL(1-2) [x,y> x,y< x,y^ x,yv ...]");
 				return 2;
 			}
+			System.IO.Directory.CreateDirectory(args[0]);
 			Application.persistentDataPath = args[0];
 			var scene = GameScene.Build(level - 1);
 			scene.RunUntilStill();
