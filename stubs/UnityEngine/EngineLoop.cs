@@ -205,6 +205,12 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		internal static void StopAllCoroutines(MonoBehaviour owner)
+		{
+			foreach (var coroutine in coroutines.Where(c => c.owner == owner))
+				coroutine.done = true;
+		}
+
 		/// <summary>
 		/// Runs a coroutine up to its next yield; a coroutine stops with its object's deactivation.
 		/// </summary>

@@ -172,6 +172,11 @@ namespace UnityEngine
 		{
 			return EngineLoop.StartCoroutine(this, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			EngineLoop.StopAllCoroutines(this);
+		}
 	}
 
 	/// <summary>

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Helper
             mRoot = GetComponent<UIRoot>();
         }
 
-        private void FixedUpdate()
+        private void Update()
         {
             var width = Screen.width;
             var height = Screen.height;

@@ -72,8 +72,8 @@ namespace Assets.Scripts.Helper
             while(realTime > Time.realtimeSinceStartup)
                 yield return null;
 
-            // HideAll may have returned the label already; pushing it again would put a duplicate
-            // in the stack.
+            // A label already back in the stack is not pushed again, which would put a duplicate in
+            // it.
             if(descriptor.InPool)
                 yield break;
 
@@ -83,10 +83,12 @@ namespace Assets.Scripts.Helper
         }
 
         /// <summary>
-        /// Returns every label in use at once. Their pending coroutines then see InPool and stop.
+        /// Returns every label in use at once and stops their pending coroutines, so that a label
+        /// shown again is not hidden by the coroutine of its earlier use.
         /// </summary>
         public void HideAll()
         {
+            StopAllCoroutines();
             foreach(var poolObject in all)
             {
                 if(poolObject.InPool)

@@ -68,6 +68,9 @@ namespace Assets.Scripts.Helper
 
         public void HideAll()
         {
+            // Stops the pending moves too, so that a sprite started again is not hidden by the
+            // coroutine of its earlier use.
+            StopAllCoroutines();
             foreach(var descriptor in all)
             {
                 if(descriptor.InPool)
@@ -86,8 +89,7 @@ namespace Assets.Scripts.Helper
             while(realTime > Time.realtimeSinceStartup)
                 yield return null;
 
-            // HideAll during the delay or the move already returned this sprite, so stop without
-            // pushing it again.
+            // A sprite already back in the stack stops here without being pushed again.
             if(descriptor.InPool)
                 yield break;
 

@@ -96,8 +96,8 @@ namespace Assets.Scripts.Helper
 				yield return null;
 			}
 
-			// HideAll may already have returned this label; pushing it again would put it in the
-			// pool twice.
+			// A label already back in the pool is not pushed again, which would put it in the pool
+			// twice.
 			if (descriptor.InPool) {
 				yield break;
 			}
@@ -108,10 +108,12 @@ namespace Assets.Scripts.Helper
 		}
 
 		/// <summary>
-		/// Returns every label still showing; their pending coroutines then see InPool and stop.
+		/// Returns every label still showing and stops their pending coroutines, so that a label
+		/// shown again is not hidden by the coroutine of its earlier use.
 		/// </summary>
 		public void HideAll()
 		{
+			StopAllCoroutines();
 			foreach (SpriteLabelDescriptor descriptor in all) {
 				if (descriptor.InPool) {
 					continue;
