@@ -76,8 +76,7 @@ namespace GameModel
 				{
 					// Row-major: cell (y, x) lives at index y*w + x, so on a 3-wide board cell (1,
 					// 2) is index 5.
-					ref var cell = ref Cells[y*w+x];
-					cell = gridModel[y, x];
+					Cells[y*w+x] = gridModel[y, x];
 				}
 		}
 	}

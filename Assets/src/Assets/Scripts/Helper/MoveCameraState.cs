@@ -45,14 +45,6 @@ namespace Assets.Scripts.Helper
             // Counts as a drag only past 25 pixels from the start point.
             HasMoved = Vector2.Distance(initialPosition, pos) > 25.0f;
 
-            var initial = camera.ScreenPointToRay(initialPosition);
-            var current = camera.ScreenPointToRay(pos);
-            var plane = new Plane(new Vector3(0, 0, 0), new Vector3(0, 1, 0), new Vector3(1, 1, 0));
-            float distance1;
-            plane.Raycast(initial, out distance1);
-            float distance2;
-            plane.Raycast(current, out distance2);
-
             // Screen points are converted at depth 0, which suits an orthographic camera where
             // depth does not change the offset.
             var move = camera.ScreenToWorldPoint(new Vector3(initialPosition.x, initialPosition.y, 0))

@@ -44,7 +44,7 @@ namespace Assets.Scripts.Helper
 				return (T)Serializer.Deserialize(strm, null, typeof(T));
 			} catch (Exception exp) {
 				Debug.LogError("Can't deserialize: " + exp);
-				return (T)null;
+				return null;
 			}
 		}
 

@@ -37,25 +37,25 @@ namespace Assets.Scripts.Helper
 				return;
 			}
 
-			SpriteLabelDescriptor o = pool.Pop();
-			o.InPool = false;
-			o.GameObject.SetActive(true);
+			SpriteLabelDescriptor descriptor = pool.Pop();
+			descriptor.InPool = false;
+			descriptor.GameObject.SetActive(true);
 			// The anchor's world position is added to a local position, so this matches only while
 			// the pool's parent frame matches world space.
-			o.GameObject.transform.localPosition = localPosition + anchor.transform.position;
-			o.GameObject.transform.localScale = new Vector3(scaleFrom, scaleFrom, 1f);
-			o.TextMesh.anchor = textAnchor;
-			o.TextMesh.text = text;
-			o.TextMesh.LineSpacing = 0;
-			o.Sprite.SetSprite(sprite);
+			descriptor.GameObject.transform.localPosition = localPosition + anchor.transform.position;
+			descriptor.GameObject.transform.localScale = new Vector3(scaleFrom, scaleFrom, 1f);
+			descriptor.TextMesh.anchor = textAnchor;
+			descriptor.TextMesh.text = text;
+			descriptor.TextMesh.LineSpacing = 0;
+			descriptor.Sprite.SetSprite(sprite);
 
 			// PingPong over half the time grows to scaleTo and back within tweenTime.
-			TweenScale ts = TweenScale.Begin(o.GameObject, tweenTime / 2f, new Vector3(scaleTo, scaleTo, 1f));
-			ts.style = UITweener.Style.PingPong;
+			TweenScale tweener = TweenScale.Begin(descriptor.GameObject, tweenTime / 2f, new Vector3(scaleTo, scaleTo, 1f));
+			tweener.style = UITweener.Style.PingPong;
 			// Only one tween drives each use; the other is disabled so it does not fight this one.
-			o.TweenPosition.enabled = false;
+			descriptor.TweenPosition.enabled = false;
 
-			StartCoroutine(DestroyToPool(o, tweenTime));
+			StartCoroutine(DestroyToPool(descriptor, tweenTime));
 		}
 
 		public void Show(GameObject anchor, string text, string sprite, Vector3 localFrom, Vector3 localTo, float scale,
@@ -65,21 +65,21 @@ namespace Assets.Scripts.Helper
 				return;
 			}
 
-			SpriteLabelDescriptor o = pool.Pop();
-			o.InPool = false;
-			o.GameObject.SetActive(true);
-			o.GameObject.transform.localPosition = localFrom + anchor.transform.position;
-			o.GameObject.transform.localScale = new Vector3(scale, scale, 1f);
-			o.TextMesh.anchor = textAnchor;
-			o.TextMesh.text = text;
-			o.TextMesh.LineSpacing = 0;
-			o.Sprite.SetSprite(sprite);
+			SpriteLabelDescriptor descriptor = pool.Pop();
+			descriptor.InPool = false;
+			descriptor.GameObject.SetActive(true);
+			descriptor.GameObject.transform.localPosition = localFrom + anchor.transform.position;
+			descriptor.GameObject.transform.localScale = new Vector3(scale, scale, 1f);
+			descriptor.TextMesh.anchor = textAnchor;
+			descriptor.TextMesh.text = text;
+			descriptor.TextMesh.LineSpacing = 0;
+			descriptor.Sprite.SetSprite(sprite);
 
-			TweenPosition tp = TweenPosition.Begin(o.GameObject, tweenTime, localTo + anchor.transform.position);
-			tp.style = UITweener.Style.Once;
-			o.TweenScale.enabled = false;
+			TweenPosition tweener = TweenPosition.Begin(descriptor.GameObject, tweenTime, localTo + anchor.transform.position);
+			tweener.style = UITweener.Style.Once;
+			descriptor.TweenScale.enabled = false;
 
-			StartCoroutine(DestroyToPool(o, tweenTime));
+			StartCoroutine(DestroyToPool(descriptor, tweenTime));
 		}
 
 		public void ShowScore(GameObject anchor, Vector3 localPosition, int score)

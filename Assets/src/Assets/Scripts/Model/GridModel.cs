@@ -126,18 +126,18 @@ namespace Assets.Scripts.Model
 					rowV[h] = new CellDescriptor();
 				}
 			}
-			List<CellType> borderTypes = context.ItemTypes;
+			List<CellType> itemTypes = context.ItemTypes;
 			for (int v = 0; v < Rows; v++)
 			{
 				CellDescriptor[] rowV = cells[v];
 				for (int h = 0; h < Cols; h++)
 				{
-					int selectIndex = Random.Range(0, borderTypes.Count);
-					rowV[h].CellType = borderTypes[selectIndex];
-					while (CheckNeighbors(h, v, borderTypes[selectIndex], false, false))
+					int selectIndex = Random.Range(0, itemTypes.Count);
+					rowV[h].CellType = itemTypes[selectIndex];
+					while (CheckNeighbors(h, v, itemTypes[selectIndex], false, false))
 					{
-						selectIndex = Random.Range(0, borderTypes.Count);
-						rowV[h].CellType = borderTypes[selectIndex];
+						selectIndex = Random.Range(0, itemTypes.Count);
+						rowV[h].CellType = itemTypes[selectIndex];
 					}
 				}
 			}
@@ -197,12 +197,12 @@ namespace Assets.Scripts.Model
 		/// </summary>
 		public void GenerateBlocks()
 		{
-			var blocked = context.LevelDescriptor.BlockedCells ?? new byte[8];
+			var blocked = context.LevelDescriptor.BlockedCells ?? new byte[Rows];
 			for (int y = 0; y < Rows; y++)
 			{
-				for (int x = 0; x < 8; x++)
+				for (int x = 0; x < Cols; x++)
 				{
-					int mask = 1 << (8 - x - 1);
+					int mask = 1 << (Cols - x - 1);
 					if ((blocked[y] & mask) == mask)
 						CreateBlock(x, y);
 				}
@@ -236,10 +236,10 @@ namespace Assets.Scripts.Model
 				var effect = BoosterTools.GetEffect(booster);
 				if (effect == EffectType.None || !active[booster] || boosters[booster] <= 0)
 					continue;
-				bool restored = false;
-				while (!restored)
+				bool placed = false;
+				while (!placed)
 				{
-					int y = Random.Range(0, 8), x = Random.Range(0, 8);
+					int y = Random.Range(0, Rows), x = Random.Range(0, Cols);
 					var cell = cells[y][x];
 					if (!cell.CellType.IsItem() || cell.EffectType != EffectType.None)
 						continue;
@@ -248,7 +248,7 @@ namespace Assets.Scripts.Model
 					cells[y][x].EffectType = effect;
 					cell.ItemController.Effect = effect;
 					boosters[booster]--;
-					restored = true;
+					placed = true;
 				}
 			}
 		}
@@ -265,7 +265,7 @@ namespace Assets.Scripts.Model
 			{
 				for (int count = 0, failCount = 0; count < pair.Value && failCount < pair.Value * 2; failCount++)
 				{
-					int y = Random.Range(0, 8), x = Random.Range(0, 8);
+					int y = Random.Range(0, Rows), x = Random.Range(0, Cols);
 					if (cells[y][x].EffectType != EffectType.None || !cells[y][x].CellType.IsItem())
 						continue;
 					GenerateSpecial(x, y, pair.Key, false);
@@ -349,7 +349,7 @@ namespace Assets.Scripts.Model
 		public static Vector3 GetPosition(int x, int y)
 		{
 			float xx = MinX + x * CellSize;
-			float yy = MaxX - y * CellSize;
+			float yy = MaxY - y * CellSize;
 			return new Vector3(xx, yy);
 		}
 
@@ -361,8 +361,7 @@ namespace Assets.Scripts.Model
 		{
 			var diffX = (float)Math.Round((position.x - MinX)/CellSize, MidpointRounding.AwayFromZero);
 			var diffY = (float)Math.Round((MaxY - position.y)/CellSize, MidpointRounding.AwayFromZero);
-			var vector = new Vector3(diffX, diffY);
-			return vector;
+			return new Vector3(diffX, diffY);
 		}
 
 		/// <summary>
@@ -624,7 +623,7 @@ namespace Assets.Scripts.Model
 					}
 					var item = cells[v][h].ItemController;
 					if (item)
-						item.MoveAndDestroy(GetPosition(h, 8), 50);
+						item.MoveAndDestroy(GetPosition(h, Rows), 50);
 					else
 						UnityEngine.Object.Destroy(cells[v][h].CellObject);
 					cells[v][h] = new CellDescriptor();
@@ -723,30 +722,30 @@ namespace Assets.Scripts.Model
 		{
 			var swapIndex = result.GenerateSwapIndex();
 			GenerateSpecial(swapIndex, y, result.Count < 5 ? EffectType.Horizontal : EffectType.BothLines, true);
-			var spt = GetPosition(swapIndex, y);
+			var position = GetPosition(swapIndex, y);
 			for (int x = result.MinIndex; x <= result.MaxIndex; x++)
 			{
 				if (x == swapIndex)
 					continue;
-				cells[y][x].ItemController.MoveAndDestroy(spt, 20);
+				cells[y][x].ItemController.MoveAndDestroy(position, 20);
 				ConsumeAndDestroyItem(x, y);
 			}
-			return spt;
+			return position;
 		}
 
 		public Vector3 GenerateSpecialVertical(int x, CountItemsResult result)
 		{
 			var swapIndex = result.GenerateSwapIndex();
 			GenerateSpecial(x, swapIndex, result.Count < 5 ? EffectType.Vertical : EffectType.BothLines, true);
-			var spt = GetPosition(x, swapIndex);
+			var position = GetPosition(x, swapIndex);
 			for (int y = result.MinIndex; y <= result.MaxIndex; y++)
 			{
 				if (y == swapIndex)
 					continue;
-				cells[y][x].ItemController.MoveAndDestroy(spt, 20);
+				cells[y][x].ItemController.MoveAndDestroy(position, 20);
 				ConsumeAndDestroyItem(x, y);
 			}
-			return spt;
+			return position;
 		}
 
 		/// <summary>
@@ -761,12 +760,12 @@ namespace Assets.Scripts.Model
 			cell.Flags = CellFlags.None;
 			cell.ItemController.Effect = effectType;
 			cells[y][x] = cell;
-			bool showTutorial = effectType ==(EffectType.Horizontal) ||
-				effectType == (EffectType.Vertical) ||
-				effectType == (EffectType.BothLines) || effectType == (EffectType.HyperColor);
+			bool showTutorial = effectType == EffectType.Horizontal ||
+				effectType == EffectType.Vertical ||
+				effectType == EffectType.BothLines || effectType == EffectType.HyperColor;
 			if (showTutorial && context.ActivateTutorial == TutorialType.None)
 			{
-				var tutorial = effectType == (EffectType.HyperColor)
+				var tutorial = effectType == EffectType.HyperColor
 					? TutorialType.Hyperstar : TutorialType.PowerUp;
 				if (!context.Player.CompletedTutorials.ContainsKey(tutorial))
 					context.ActivateTutorial = tutorial;
@@ -879,7 +878,7 @@ namespace Assets.Scripts.Model
 
 		public bool CanFallDown(int x, int y)
 		{
-			return y != 7 && cells[y + 1][x].CellType == CellType.None;
+			return y != Rows - 1 && cells[y + 1][x].CellType == CellType.None;
 		}
 
 		public bool IsDestroyed(int x, int y)

@@ -16,7 +16,7 @@ namespace Assets.Scripts.Model
 		public const float FallVelocity = 50f;
 		public const float MoveVelocity = 20f;
 		public const float MergeVelocity = 20f;
-		public const float FirstRespawnDuration = 0.1f;
+		public const float SnapDistance = 0.1f;
 		public const float RespawnRowDelay = 0.2f;
 		
 		public const float SwapPauseDuration = 0.2f;
@@ -188,7 +188,7 @@ namespace Assets.Scripts.Model
 			float distance = Vector2.Distance(cachedTransform.localPosition, moveToLocation);
 
 			Vector2 move = moveToDirection * delta * velocity;
-			if (distance < move.magnitude || distance <= FirstRespawnDuration)
+			if (distance < move.magnitude || distance <= SnapDistance)
 			{
 				cachedTransform.localPosition = moveToLocation;
 				return true;

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Model
 			float distance = Vector2.Distance(cachedTransform.localPosition, moveToLocation);
 
 			Vector3 move = moveToDirection * delta * ItemController.FallVelocity;
-			if (distance < move.magnitude || distance <= ItemController.FirstRespawnDuration)
+			if (distance < move.magnitude || distance <= ItemController.SnapDistance)
 			{
 				cachedTransform.localPosition = moveToLocation;
 
@@ -188,8 +188,8 @@ namespace Assets.Scripts.Model
 		{
 			this.wasSelected = wasSelected;
 			cachedTransform = item.transform;
-			pressedGlobalPosition = (Vector2) cachedTransform.position;
-			moveFromPosition = (Vector2) cachedTransform.localPosition;
+			pressedGlobalPosition = cachedTransform.position;
+			moveFromPosition = cachedTransform.localPosition;
 			savedWorldPosition = UICamera.currentCamera.ScreenToWorldPoint(UICamera.currentTouch.pos);
 			item.GridModel.Select(item.X, item.Y);
 		}
@@ -443,7 +443,7 @@ namespace Assets.Scripts.Model
 		public ItemMoveAndDestroyState(ItemController item, Vector2 moveToLocation, float velocity)
 		{
 			cachedTransform = item.transform;
-			moveFromPosition = (Vector2)cachedTransform.localPosition;
+			moveFromPosition = cachedTransform.localPosition;
 			this.moveToLocation = moveToLocation;
 			this.velocity = velocity;
 			
@@ -497,7 +497,7 @@ namespace Assets.Scripts.Model
 		public ItemRestorePositionState(ItemController item, Vector2 moveToLocation, float velocity)
 		{
 			cachedTransform = item.transform;
-			moveFromPosition = (Vector2)cachedTransform.localPosition;
+			moveFromPosition = cachedTransform.localPosition;
 			this.moveToLocation = moveToLocation;
 			this.velocity = velocity;
 			

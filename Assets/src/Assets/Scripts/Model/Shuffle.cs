@@ -11,30 +11,30 @@ namespace Assets.Scripts.Model
         {
             int count = 0;
 
-            foreach (var t in cells)
+            foreach (var row in cells)
             {
-                foreach (var t1 in t)
+                foreach (var cell in row)
                 {
-                    if (!t1.CellType.IsItem()) continue;
+                    if (!cell.CellType.IsItem()) continue;
 
-                    buffer[count++] = t1;
+                    buffer[count++] = cell;
                 }
             }
 
-            // Fisher–Yates: Random.Range with ints excludes the upper bound, so et is picked from
+            // Fisher–Yates: Random.Range with ints excludes the upper bound, so target is picked from
             // i to count-1.
             for (var i = 0; i < count; i++)
             {
-                var et = Random.Range(i, count);
+                var target = Random.Range(i, count);
 
                 // Swapping uses each controller's current X/Y, so grid cells and controller
                 // coordinates must move together to stay consistent for later swaps.
-                if (i == et) continue;
+                if (i == target) continue;
 
                 var leftItem = buffer[i].ItemController;
                 int leftY = leftItem.Y;
                 int leftX = leftItem.X;
-                var rightItem = buffer[et].ItemController;
+                var rightItem = buffer[target].ItemController;
                 int rightY = rightItem.Y;
                 int rightX = rightItem.X;
 
