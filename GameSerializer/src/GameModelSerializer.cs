@@ -289,9 +289,9 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
             foreach (var item in effectCount)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(600, ProtoBuf.WireType.String, dest);
-                ProtoBuf.SubItemToken token2 = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                 Write(item, dest);
-                ProtoBuf.ProtoWriter.EndSubItem(token2, dest);
+                ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
         }
         // Each cell is a length-prefixed sub-message under field 700. Because
@@ -303,9 +303,9 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
             for (int i = 0; i < cells.Length; i++)
             {
                 ProtoBuf.ProtoWriter.WriteFieldHeader(700, ProtoBuf.WireType.String, dest);
-                ProtoBuf.SubItemToken token3 = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+                ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(null, dest);
                 Write(cells[i], dest);
-                ProtoBuf.ProtoWriter.EndSubItem(token3, dest);
+                ProtoBuf.ProtoWriter.EndSubItem(token, dest);
             }
         }
         bool boolValue = obj.HyperColorCreated;
@@ -376,9 +376,9 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.CollectedItems;
                         var orig = allocated;
                         if (allocated == null) allocated = new System.Collections.Generic.Dictionary<GameModel.CellType, int>();
-                        // Field 305 only reads as dictionary entries. Changing its layout breaks
+                        // Field 550 only reads as dictionary entries. Changing its layout breaks
                         // saves that already exist.
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         // Repeated entries are read in a loop. TryReadFieldHeader consumes the
                         // next header only if it carries the same field number, so a consecutive
                         // run of entries is read in one pass. A later, separate run of the same
@@ -390,18 +390,17 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                             // sub-message. The matching EndSubItem must run before the next header
                             // is read, otherwise the reader position is wrong for the fields that
                             // follow.
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GameModel.CellType, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
+                        } while (source.TryReadFieldHeader(fieldNumber));
                         // The property setter runs only when a new dictionary had to be created
                         // here. If the dictionary already existed, entries were added to it in
                         // place and the setter is skipped. Any code that counts on the setter
                         // firing after a read will therefore not see it when the dictionary was
                         // non-null beforehand.
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.CollectedItems = assigned;
+                        if (orig != allocated) obj.CollectedItems = allocated;
                     }
                     break;
                 case 575:
@@ -416,17 +415,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.EffectCount;
                         var orig = allocated;
                         if (allocated == null) allocated = new System.Collections.Generic.Dictionary<GameModel.EffectType, int>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<GameModel.EffectType, int> value = default(global::System.Collections.Generic.KeyValuePair<GameModel.EffectType, int>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GameModel.EffectType, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.EffectCount = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.EffectCount = allocated;
                     }
                     break;
                 case 700:
@@ -434,38 +432,34 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         // Cells are collected in a list first, because the count is only known
                         // once the run of repeated fields ends.
                         if (obj == null) ProtoBuf.ProtoReader.NoteObject(obj = new GameModel.GameData(), source);
-                        GameModel.SerializedCell[] oldCell = obj.Cells;
-                        GameModel.SerializedCell[] oldValues = oldCell, newValues;
+                        GameModel.SerializedCell[] oldValues = obj.Cells, newValues;
                         global::System.Collections.Generic.List<GameModel.SerializedCell> lstValues = new global::System.Collections.Generic.List<GameModel.SerializedCell>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             GameModel.SerializedCell value = default(GameModel.SerializedCell);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             lstValues.Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
+                        } while (source.TryReadFieldHeader(fieldNumber));
                         // Cells are appended, not replaced. If obj.Cells already held 3 cells and
                         // the stream carries 5 more, the result is an 8-element array: the old 3
                         // come first, in their original order, followed by the 5 read here. The
                         // array is rebuilt every time the field group appears, so two separate
                         // groups of cells in one stream also concatenate.
-                        GameModel.SerializedCell[] oldRef = oldValues;
-                        int oldLen = oldRef == null ? 0 : oldRef.Length;
-                        field_count = oldLen;
+                        int oldLen = oldValues == null ? 0 : oldValues.Length;
                         // The new array has the length of the old array plus the number of cells
                         // read. For example, 0 plus 64 gives 64 on a fresh object.
                         newValues = new GameModel.SerializedCell[oldLen + lstValues.Count];
                         // When the old array is null or empty, the copy is skipped and only the
                         // cells read here fill the array.
-                        if (field_count != 0)
+                        if (oldLen != 0)
                         {
-                            oldCell.CopyTo(newValues, 0);
+                            oldValues.CopyTo(newValues, 0);
                         }
                         lstValues.CopyTo(newValues, oldLen);
-                        GameModel.SerializedCell[] finalValue = newValues;
-                        if (finalValue != null) obj.Cells = finalValue;
+                        obj.Cells = newValues;
                     }
                     break;
                 case 800:
@@ -725,17 +719,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         // A new dictionary is created only when none exists. When one exists, its
                         // entries are kept and the new ones are added to it.
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<string, GameModel.GameData>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<string, GameModel.GameData> value = default(global::System.Collections.Generic.KeyValuePair<string, GameModel.GameData>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, GameModel.GameData>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.SavedGames = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.SavedGames = allocated;
                     }
                     break;
                 case 310:
@@ -768,17 +761,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.CoinCollectionTime;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<string, global::System.DateTime>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<string, global::System.DateTime> value = default(global::System.Collections.Generic.KeyValuePair<string, global::System.DateTime>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, global::System.DateTime>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.CoinCollectionTime = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.CoinCollectionTime = allocated;
                     }
                     break;
                 case 500:
@@ -787,17 +779,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.Boosters;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<GameModel.BoosterType, int>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, int> value = default(global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, int>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.Boosters = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.Boosters = allocated;
                     }
                     break;
                 case 510:
@@ -806,17 +797,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.ActivatedBoosters;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<GameModel.BoosterType, bool>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, bool> value = default(global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, bool>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GameModel.BoosterType, bool>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.ActivatedBoosters = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.ActivatedBoosters = allocated;
                     }
                     break;
                 case 600:
@@ -861,17 +851,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.CompletedTutorials;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<GameModel.TutorialType, bool>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<GameModel.TutorialType, bool> value = default(global::System.Collections.Generic.KeyValuePair<GameModel.TutorialType, bool>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GameModel.TutorialType, bool>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.CompletedTutorials = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.CompletedTutorials = allocated;
                     }
                     break;
                 case 2000:
@@ -898,17 +887,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.WinCounter;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<string, int>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<string, int> value = default(global::System.Collections.Generic.KeyValuePair<string, int>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.WinCounter = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.WinCounter = allocated;
                     }
                     break;
                 case 3010:
@@ -917,17 +905,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.LoseCounter;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<string, int>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<string, int> value = default(global::System.Collections.Generic.KeyValuePair<string, int>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.LoseCounter = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.LoseCounter = allocated;
                     }
                     break;
                 case 3020:
@@ -936,17 +923,16 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         var allocated = obj.MoneyCollected;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.Dictionary<string, int>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             global::System.Collections.Generic.KeyValuePair<string, int> value = default(global::System.Collections.Generic.KeyValuePair<string, int>);
-                            var newValuetag = ProtoBuf.ProtoReader.StartSubItem(source);
+                            var token = ProtoBuf.ProtoReader.StartSubItem(source);
                             var newValue = Read(value, source);
-                            ProtoBuf.ProtoReader.EndSubItem(newValuetag, source);
+                            ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<string, int>>)allocated).Add(newValue);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.MoneyCollected = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.MoneyCollected = allocated;
                     }
                     break;
                 default:
@@ -1001,7 +987,7 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.List<GameModel.ScoreRow> allocated = obj.Rows;
                         var orig = allocated;
                         if (allocated == null) allocated = new global::System.Collections.Generic.List<GameModel.ScoreRow>();
-                        int field_count = source.FieldNumber;
+                        int fieldNumber = source.FieldNumber;
                         do
                         {
                             var token = ProtoBuf.ProtoReader.StartSubItem(source);
@@ -1010,9 +996,8 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                             var row = Read((GameModel.ScoreRow)null, source);
                             ProtoBuf.ProtoReader.EndSubItem(token, source);
                             ((global::System.Collections.Generic.ICollection<GameModel.ScoreRow>)allocated).Add(row);
-                        } while (source.TryReadFieldHeader(field_count));
-                        var assigned = orig == allocated ? null : allocated;
-                        if (assigned != null) obj.Rows = assigned;
+                        } while (source.TryReadFieldHeader(fieldNumber));
+                        if (orig != allocated) obj.Rows = allocated;
                     }
                     break;
                 default:
@@ -1536,12 +1521,11 @@ public sealed class GameModelSerializer : ProtoBuf.Meta.TypeModel
                     break;
                 case 2:
                     {
-                        var oldVal = finalValue;
                         var token = ProtoBuf.ProtoReader.StartSubItem(source);
                         // When a value already exists it is read into in place, which means it is
                         // merged rather than replaced. With the boxed default entry point it
                         // starts as null, so Read(GameData) creates a fresh instance.
-                        var newVal = Read(oldVal, source);
+                        var newVal = Read(finalValue, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         // The guard keeps a previously read value if the nested reader returns
                         // null. Read(GameData) never returns null, so the assignment always
