@@ -21,8 +21,8 @@ namespace Assets.Scripts.Model
                 }
             }
 
-            // Fisher–Yates: Random.Range with ints excludes the upper bound, so target is picked from
-            // i to count-1.
+            // Fisher–Yates: Random.Range with ints excludes the upper bound, so target is picked
+            // from i to count-1.
             for (var i = 0; i < count; i++)
             {
                 var target = Random.Range(i, count);
